@@ -96,9 +96,20 @@ public class ProductBox : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// Asks the store to charge the product's dollar price; the product is given only when paid.
+    /// </summary>
     private void StartBill()
     {
-        
+        Store.Charge(product.title.text, product.price_dollar, OnBillDone);
+    }
+
+    private void OnBillDone(bool paid)
+    {
+        if (paid)
+        {
+            BuyProduct();
+        }
     }
 
     /// <summary>
