@@ -24,9 +24,13 @@ public static class Host
 	public static Monster pet;
 	public static Monster enemy;
 
-	public static void Main(string[] args)
+	static Host()
 	{
 		Engine.scene_builder = BuildScene;
+	}
+
+	public static void Main(string[] args)
+	{
 		Execute("load " + (args.Length > 0 ? args[0] : "MapScene"));
 		string line;
 		while (!Engine.quit && (line = Console.ReadLine()) != null) {
