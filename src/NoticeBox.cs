@@ -30,6 +30,6 @@ public class NoticeBox : MonoBehaviour
     {
         // Storing the current id keeps the notice hidden on later starts.
         KpDB.NoticeId = GameInfo.CURR_NOTICE_ID;
-        notice_box.SetActive(true);
+        notice_box.SetActive(false);
     }
 }
