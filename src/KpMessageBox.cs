@@ -38,13 +38,17 @@ public class KpMessageBox : MonoBehaviour
 	void OnEnable()
 	{
 		yes_button.OnClickUIItem += OnClick;
-		no_button.OnClickUIItem += OnClick;
+		if (no_button != null) {
+			no_button.OnClickUIItem += OnClick;
+		}
 	}
 
 	void OnDisable()
 	{
 		yes_button.OnClickUIItem -= OnClick;
-		no_button.OnClickUIItem -= OnClick;
+		if (no_button != null) {
+			no_button.OnClickUIItem -= OnClick;
+		}
 	}
 
 	void OnClick(tk2dUIItem item)
