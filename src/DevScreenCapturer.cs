@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Collections;
 
 /// <summary>
 /// Starts inactive, so the capture button only works once something else enables this object.
@@ -29,7 +30,15 @@ public class DevScreenCapturer : MonoBehaviour {
 			// Hides the button before capturing so it does not appear in the shot.
 			capture_button.gameObject.SetActive(false);
 			Application.CaptureScreenshot("Capture_eggmon_" + DateTime.Now.ToLongTimeString());
+			StartCoroutine(ShowButton());
 		}
+	}
+
+	// The shot is taken at the end of the frame, so the button shows again on the next one.
+	IEnumerator ShowButton()
+	{
+		yield return null;
+		capture_button.gameObject.SetActive(true);
 	}
 
 }

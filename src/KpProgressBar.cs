@@ -29,6 +29,8 @@ public class KpProgressBar : MonoBehaviour {
 		// 120 gives 0.25.
 		float val = total==0 ? 0 : (float)part / (float)total;
 
+		// An animation still running would move the bar on to its older value.
+		StopAllCoroutines();
 		if(play_anim) {
 			StartCoroutine(PlayAnim(val));
 		}

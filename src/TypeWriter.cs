@@ -57,6 +57,8 @@ public class TypeWriter : MonoBehaviour {
 	public void Play(string msg) {
 		// The object is activated first so the coroutine can start on it.
 		gameObject.SetActive(true);
+		// A message still typing is stopped, so only the new one writes the text.
+		StopAllCoroutines();
 		StartCoroutine(_Play(msg));
 	}
 	
@@ -100,7 +102,7 @@ public class TypeWriter : MonoBehaviour {
 			
 			// 단어 하나가 길어서 줄바꿈이 되려할 때 지금까지 출력된 부분이 0으로 초과 되었다면
 			// 그 단어만 한 줄에 출력하고 끝내도록 함
-			if(cur_line + word.Length > length) {
+			if(cur_line > 0 && cur_line + word.Length > length) {
 				result += "\n";
 				cur_line = 0;
 			}

@@ -48,6 +48,7 @@ namespace UnityEngine
         internal bool awoken, enabled_now, started;
 
         public void StartCoroutine(IEnumerator routine) { Engine.StartCoroutine(this, routine); }
+        public void StopAllCoroutines() { Engine.StopCoroutines(this); }
         public static void print(object message) { Debug.Log(message); }
     }
 
@@ -219,7 +220,12 @@ namespace UnityEngine
         {
             b.enabled_now = false;
             Send(b, "OnDisable");
-            foreach (Routine r in routines) if (ReferenceEquals(r.owner, b)) r.done = true;
+            StopCoroutines(b);
+        }
+
+        internal static void StopCoroutines(MonoBehaviour owner)
+        {
+            foreach (Routine r in routines) if (ReferenceEquals(r.owner, owner)) r.done = true;
         }
 
         static void Send(MonoBehaviour b, string message)

@@ -72,7 +72,7 @@ public class MapTests
 		Play.Run("enable DevScreenCapturer", "click capture_button");
 
 		string shot = Directory.GetFiles(".", "Capture_*").Single();
-		Assert.False(Play.Find("capture_button").activeSelf);
+		Assert.True(Play.Find("capture_button").activeSelf);
 		Assert.Equal(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }, File.ReadAllBytes(shot).Take(4));
 		File.Delete(shot);
 	}
