@@ -77,7 +77,7 @@ public class QuestBattleTests
 	}
 
 	[Theory]
-	[InlineData(Monster.BattleType.GRASS, -10, -17)] // skill.cs's worked example: both matchups win
+	[InlineData(Monster.BattleType.GRASS, -10, -17)] // Skill.cs's worked example: both matchups win
 	[InlineData(Monster.BattleType.FIRE, -10, -10)]  // even: 10 * 0.9 = 9, * 0.9 = 8, + 5 - 3
 	[InlineData(Monster.BattleType.WATER, -10, -6)]  // the monster loses: 10 * 0.45 = 4, * 0.9 = 4, + 5 - 3
 	[InlineData(Monster.BattleType.WATER, 20, 23)]   // a gain: 20 * 0.9 + 5, no defence, no type weight
