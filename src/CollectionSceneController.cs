@@ -169,12 +169,12 @@ public class CollectionSceneController : MonoBehaviour {
 			}
 
 			// Taming is refused when the monster is already a pet, when every slot is taken, or
-			// when no collar (item 7) is left; only then is confirmation asked.
+			// when no pet collar is left; only then is confirmation asked.
 			if (pet_sum >= GameInfo.MAX_PET_SLOT_COUNT) { // 펫 박스가 꽉찼다면..
 				KpMessageBox.Show(ok_box, KpExtendedMethod.Tr("SORRY"),
 						KpExtendedMethod.Tr("FULL_PET_BOX_MSG"));
 			} else {
-				if (GameDB.ReadItemRemainCount(7) <= 0) { // 펫 목걸이가 모자람.
+				if (GameDB.ReadItemRemainCount(Item.PET_COLLAR_ITEM_ID) <= 0) { // 펫 목걸이가 모자람.
 					KpMessageBox.Show(ok_box, KpExtendedMethod.Tr("SORRY"),
 						KpExtendedMethod.Tr("LACK_OF_PET_COLLAR"));
 				} else {
@@ -204,8 +204,8 @@ public class CollectionSceneController : MonoBehaviour {
 	// 길들이기
 	void Tame () {
 		// 펫 목걸이 1개를 감소
-		int item_remain_count = GameDB.ReadItemRemainCount(7);
-		GameDB.WriteItemRemainCount(7, item_remain_count - 1);
+		int item_remain_count = GameDB.ReadItemRemainCount(Item.PET_COLLAR_ITEM_ID);
+		GameDB.WriteItemRemainCount(Item.PET_COLLAR_ITEM_ID, item_remain_count - 1);
 
 		// 펫 박스에 추가
 		for (int i = 0; i < GameInfo.MAX_PET_SLOT_COUNT; ++i) {
