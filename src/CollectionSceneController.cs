@@ -105,7 +105,7 @@ public class CollectionSceneController : MonoBehaviour {
 
 	   // Shows a clone, replacing any earlier one; the caller keeps ownership of the monster
 	   // passed in.
-	   monster = (Instantiate(mon.gameObject) as GameObject).GetComponent<Monster>();
+	   monster = Instantiate(mon.gameObject).GetComponent<Monster>();
 	   monster_container.SetTransformContanierItem(monster.gameObject,
 			0.95f);
 

@@ -27,7 +27,7 @@ public class KpProgressBar : MonoBehaviour {
 		
 		// A total of zero gives an empty bar instead of dividing by zero; e.g. part 30 of total
 		// 120 gives 0.25.
-		float val = total==0 ? 0 : (float)part / (float)total;
+		float val = total==0 ? 0 : part / total;
 
 		// An animation still running would move the bar on to its older value.
 		StopAllCoroutines();
@@ -44,7 +44,7 @@ public class KpProgressBar : MonoBehaviour {
 			progress_bar = GetComponent<tk2dUIProgressBar>();
 		}
 
-		float val = total==0 ? 0 : (float)part / (float)total;
+		float val = total==0 ? 0 : part / total;
 		
 		// Rounded to a whole percent; e.g. 1 of 3 shows "33%".
 		value_text.text = Mathf.Round(val*100) + "%";

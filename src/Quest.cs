@@ -59,7 +59,7 @@ public class Quest : MonoBehaviour {
         }
 
         for (int i = 0; i < completeQuestIds.Count; i++)
-            print ("Completed Quest IDs : " + (int)completeQuestIds[i]);
+            print ("Completed Quest IDs : " + completeQuestIds[i]);
 
         return (int[])completeQuestIds.ToArray(typeof(int));
     }

@@ -158,7 +158,7 @@ public class Skill : MonoBehaviour {
         // their types and stats.
         ResetRandomPower ( );
 
-        skill_motion.Load ( player, target, new SkillMotionController.OnPlayDone ( OnSkillMotionPlayDone ) );
+        skill_motion.Load ( player, target, OnSkillMotionPlayDone );
     }
 
     public void Play ()
